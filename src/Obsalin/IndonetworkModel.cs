@@ -24,4 +24,13 @@ namespace Obsalin
         public IndonetworkShowroomAddress showroom_address { get; set; }
         public string verification_status { get; set; }
     }
+
+    public class IndonetworkUserImages
+    {
+    }
+
+    public class IndonetworkShowroomAddress
+    {
+        public string address { get; set; }
+    }
 }
