@@ -64,8 +64,6 @@ namespace Obsalin
             Controls.Add(logList);
             Controls.Add(status);
             Controls.Add(settingsGrid);
-            Width = 900;
-            Height = 500;
 
             timer.Interval = 1000;
             timer.Tick += (sender, e) => Redraw();
