@@ -40,8 +40,8 @@ namespace Obsalin
         private DateTime shownUpdate;
 
         // This run's own lists; the session gets copies of them.
-        private List<Lead> results = new List<Lead>();
-        private List<Log> logs = new List<Log>();
+        private List<Lead> results;
+        private List<Log> logs;
 
         public FrmAutobanBy(Account account, dynamic frmMenu)
         {
